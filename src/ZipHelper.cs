@@ -43,7 +43,7 @@ namespace IxvoLio.Abp.Common
             {
                 foreach (var fileSource in fileSources)
                 {
-                    var fileName = fileSource.Replace($"{fileSource}{Path.DirectorySeparatorChar}", "");
+                    var fileName = fileSource.Replace($"{Path.GetDirectoryName(fileSource)}{Path.DirectorySeparatorChar}", "");
                     ZipFile(fileSource, fileName, archive);
                 }
             }

@@ -27,8 +27,8 @@ namespace IxvoLio.Abp.Common.Attributes
             // null is invalid here, unlike ArryMinLength and ArryMaxLength, which accept it.
             if (value == null) return false;
 
-            // A zero or negative bound makes every value fail.
-            if (_maxLength <= 0 || _minLength <= 0) return false;
+            // A zero or negative bound disables the check.
+            if (_maxLength <= 0 || _minLength <= 0) return true;
 
             // Reversed bounds are swapped in place without a temporary, e.g. min 5, max 2: max =
             // -3, min = 2, max = 5. The swap persists on the instance.

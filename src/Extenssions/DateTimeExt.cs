@@ -14,9 +14,9 @@ namespace IxvoLio.Abp.Common.Extenssions
         /// <returns></returns>
         public static DateTime ToDateTime(this long unixTimeStamp)
         {
-            // The epoch is midnight 1970-01-01 as local clock time, so 86400 gives 1970-01-02
-            // 00:00 local.
-            var now = TimeZoneInfo.ConvertTime(new DateTime(1970, 1, 1), TimeZoneInfo.Local);
+            // The epoch is midnight 1970-01-01 UTC, converted to local clock time, so 86400 gives
+            // 1970-01-02 00:00 UTC as local time.
+            var now = TimeZoneInfo.ConvertTime(new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc), TimeZoneInfo.Local);
             return now.AddSeconds(unixTimeStamp);
         }
 
@@ -27,7 +27,7 @@ namespace IxvoLio.Abp.Common.Extenssions
         /// <returns></returns>
         public static long ToTimeStamp(this DateTime time)
         {
-            var now = TimeZoneInfo.ConvertTime(new DateTime(1970, 1, 1), TimeZoneInfo.Local);
+            var now = TimeZoneInfo.ConvertTime(new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc), TimeZoneInfo.Local);
             // The long cast truncates fractional seconds toward zero, e.g. 1.9 s becomes 1.
             return (long)(time - now).TotalSeconds;
         }
