@@ -16,8 +16,9 @@ namespace IxvoLio.Abp.Common.Attributes
         private readonly string _fieldName;
         public ArryLengthAttribute(int minLength, int maxLength, string fieldName = "")
         {
-            _minLength = minLength;
-            _maxLength = maxLength;
+            // Reversed bounds are put in order here, so IsValid never has to change the fields.
+            _minLength = Math.Min(minLength, maxLength);
+            _maxLength = Math.Max(minLength, maxLength);
             _fieldName = fieldName;
         }
 
@@ -30,8 +31,8 @@ namespace IxvoLio.Abp.Common.Attributes
             // A zero or negative bound disables the check.
             if (_maxLength <= 0 || _minLength <= 0) return true;
 
-            // Reversed bounds are swapped in place without a temporary, e.g. min 5, max 2: max =
-            // -3, min = 2, max = 5. The swap persists on the instance.
+            // The constructor has already put the bounds in order, e.g. min 5, max 2 becomes min
+            // 2, max 5, so this swap finds nothing to do.
             if (_maxLength < _minLength)
             {
                 _maxLength -= _minLength;
@@ -39,7 +40,7 @@ namespace IxvoLio.Abp.Common.Attributes
                 _maxLength = _minLength - _maxLength;
             }
 
-            var count = (value as IEnumerable<object>).Count();
+            var count = (value as System.Collections.IEnumerable).Cast<object>().Count();
 
             return count >= _minLength && count <= _maxLength;
         }

@@ -28,7 +28,7 @@ namespace IxvoLio.Abp.Common.Attributes
             // A maxLength of zero or less disables the check.
             if (_maxLength <= 0) return true;
 
-            var count = (value as IEnumerable<object>).Count();
+            var count = (value as System.Collections.IEnumerable).Cast<object>().Count();
 
             // The limit is inclusive: with maxLength 3, three items pass and four fail.
             return count <= _maxLength;

@@ -28,7 +28,7 @@ namespace IxvoLio.Abp.Common.Attributes
             // A minLength of zero or less disables the check.
             if (_minLength <= 0) return true;
 
-            var count = (value as IEnumerable<object>).Count();
+            var count = (value as System.Collections.IEnumerable).Cast<object>().Count();
 
             // The limit is inclusive: with minLength 2, two items pass and one fails.
             return count >= _minLength;

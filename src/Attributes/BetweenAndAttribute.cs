@@ -14,16 +14,20 @@ namespace IxvoLio.Abp.Common.Attributes
         private readonly string _fieldName;
         public BetweenAndAttribute(long min, long max, string fieldName = "")
         {
-            _min = min;
-            _max = max;
+            // Reversed bounds are put in order here, so IsValid never has to change the fields.
+            _min = Math.Min(min, max);
+            _max = Math.Max(min, max);
             _fieldName = fieldName;
         }
 
         /// <summary>/// 数值型字段必须大于Min并且小于Max（包括）/// </summary>
         public override bool IsValid(object value)
         {
-            // Reversed bounds are swapped in place, e.g. min 10, max 1 becomes min 1, max 10. The
-            // swap persists on this instance.
+            // null fails, as for Min and Max.
+            if (value == null) return false;
+
+            // The constructor has already put the bounds in order, e.g. min 10, max 1 becomes
+            // min 1, max 10, so this swap finds nothing to do.
             if (_max < _min)
             {
                 _max -= _min;
@@ -31,9 +35,9 @@ namespace IxvoLio.Abp.Common.Attributes
                 _max = _min - _max;
             }
 
-            // Text that is not a whole long, such as "1.5" or "abc", counts as 0, so it passes
-            // whenever the range contains 0.
-            var num = long.TryParse(value.ToString(), out var r) ? r : 0;
+            // Text that is not a number, such as "abc", counts as 0, so it passes whenever the
+            // range contains 0. Fractions count, so 5.5 fails with max 5.
+            var num = decimal.TryParse(value.ToString(), out var r) ? r : 0;
 
             return num >= _min && num <= _max;
         }

@@ -14,13 +14,12 @@ public class StringLengthAttribute : ValidationAttribute
     private int _minLength;
 
     /// <summary>
-    /// Arguments may arrive in either order; IsValid puts them in ascending order the first time it
-    /// runs.
+    /// Arguments may arrive in either order; they are put in ascending order here.
     /// </summary>
     public StringLengthAttribute(int minLength, int maxLength, string fieldName = "")
     {
-        _maxLength = maxLength;
-        _minLength = minLength;
+        _maxLength = Math.Max(minLength, maxLength);
+        _minLength = Math.Min(minLength, maxLength);
         _fieldName = fieldName;
     }
 
@@ -38,9 +37,8 @@ public class StringLengthAttribute : ValidationAttribute
         //当最小大于最大时，重新排序
         if (_maxLength < _minLength)
         {
-            // This swaps the two values without a temporary, and the change persists on the
-            // instance. Example: min 10, max 5 gives max -5, then min 5, then max 10. Unchecked
-            // int wraparound still yields the right pair.
+            // The constructor has already put the bounds in order, so this swap finds nothing
+            // to do.
             _maxLength -= _minLength;
             _minLength += _maxLength;
             _maxLength = _minLength - _maxLength;
@@ -61,8 +59,7 @@ public class StringLengthAttribute : ValidationAttribute
          */
         if (!string.IsNullOrWhiteSpace(_fieldName)) name = _fieldName;
 
-        // Normally runs after a failed IsValid, so the bounds shown are already in ascending
-        // order.
+        // The constructor put the bounds in ascending order, so they are shown that way.
         ErrorMessage = $"{name}长度验证失败，长度在{_minLength}个到{_maxLength}个";
         return ErrorMessage;
     }

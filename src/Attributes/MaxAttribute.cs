@@ -23,9 +23,9 @@ namespace IxvoLio.Abp.Common.Attributes
             // null fails, unlike ArryMaxLength.
             if (value == null) return false;
 
-            // Text that is not a whole long counts as 0, so "abc" passes with max 10 but fails
-            // with max -1.
-            var num = long.TryParse(value.ToString(), out var r) ? r : 0;
+            // Text that is not a number counts as 0, so "abc" passes with max 10 but fails with
+            // max -1. Fractions count, so 150.5 fails with max 150.
+            var num = decimal.TryParse(value.ToString(), out var r) ? r : 0;
 
             return num <= _max;
         }

@@ -23,9 +23,9 @@ namespace IxvoLio.Abp.Common.Attributes
             // null fails, unlike ArryMinLength.
             if (value == null) return false;
 
-            // Text that is not a whole long counts as 0, so "abc" fails with min 1 but passes with
-            // min 0.
-            var num = long.TryParse(value.ToString(), out var r) ? r : 0;
+            // Text that is not a number counts as 0, so "abc" fails with min 1 but passes with
+            // min 0. Fractions count, so -1.5 fails with min -1.
+            var num = decimal.TryParse(value.ToString(), out var r) ? r : 0;
 
             return num >= _min;
         }

@@ -27,15 +27,20 @@ public class AttributeTests
         [ArryLength(1, 2)] public List<string> A { get; set; } = new() { "x", "y", "z" };
         [ArryMinLength(2)] public List<string> B { get; set; } = new() { "x" };
         [ArryMaxLength(2)] public List<string> C { get; set; } = new() { "x", "y", "z" };
+        [ArryLength(1, 2)] public List<int> D { get; set; } = new() { 1, 2, 3 };
+        [ArryMinLength(2)] public long[] E { get; set; } = { 1 };
+        [ArryMaxLength(2)] public Guid[] F { get; set; } = new Guid[3];
     }
 
     [Fact]
     public void Collection_sizes()
     {
         var model = new Sizes();
-        Assert.Equal(new[] { "A验证失败,集合长度必须在1个到2个之间！", "B验证失败,集合长度至少2个！", "C验证失败,集合长度不能超过2！" }, Errors(model));
+        Assert.Equal(new[] { "A验证失败,集合长度必须在1个到2个之间！", "B验证失败,集合长度至少2个！", "C验证失败,集合长度不能超过2！",
+            "D验证失败,集合长度必须在1个到2个之间！", "E验证失败,集合长度至少2个！", "F验证失败,集合长度不能超过2！" }, Errors(model));
 
         model.A = model.B = model.C = new() { "x", "y" };
+        model.D = new() { 1, 2 }; model.E = new long[] { 1, 2 }; model.F = new Guid[2];
         Assert.Empty(Errors(model));
     }
 
@@ -44,15 +49,18 @@ public class AttributeTests
         [Min(1)] public int A { get; set; }
         [Max(10)] public long B { get; set; } = 11;
         [BetweenAnd(1, 5, "数量")] public int C { get; set; } = 6;
+        [Max(100)] public decimal D { get; set; } = 150.5m;
+        [BetweenAnd(-5, 5)] public double E { get; set; } = 5.5;
     }
 
     [Fact]
     public void Numbers_bounds()
     {
         var model = new Numbers();
-        Assert.Equal(new[] { "A验证失败，不能小于1", "B验证失败，不能大于10", "数量验证失败，数值必须介于1和5之间！" }, Errors(model));
+        Assert.Equal(new[] { "A验证失败，不能小于1", "B验证失败，不能大于10", "数量验证失败，数值必须介于1和5之间！",
+            "D验证失败，不能大于100", "E验证失败，数值必须介于-5和5之间！" }, Errors(model));
 
-        model.A = 1; model.B = 10; model.C = 5;
+        model.A = 1; model.B = 10; model.C = 5; model.D = 99.5m; model.E = -4.5;
         Assert.Empty(Errors(model));
     }
 
@@ -117,12 +125,13 @@ public class AttributeTests
         [FileMaxLength(1)] public IRemoteStreamContent H { get; set; }
         [GuidRequired] public Guid? I { get; set; }
         [Regular("x")] public string J { get; set; }
+        [BetweenAnd(1, 5)] public int? K { get; set; }
     }
 
     [Fact]
     public void Null_passes_or_fails_as_each_attribute_says()
     {
-        Assert.Equal(new[] { "A", "D", "E", "G", "I" }, Errors(new Nulls()).Select(m => m.Substring(0, 1)));
+        Assert.Equal(new[] { "A", "D", "E", "G", "I", "K" }, Errors(new Nulls()).Select(m => m.Substring(0, 1)));
     }
 
     class Reversed

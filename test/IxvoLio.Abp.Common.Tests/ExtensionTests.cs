@@ -32,6 +32,7 @@ public class ExtensionTests
     {
         Assert.Equal(1.5m, TypeConvert.To("1.5", typeof(decimal)));
         Assert.Equal(Color.Green, TypeConvert.To(2.0, typeof(Color)));
+        Assert.Equal(Color.Green, TypeConvert.To(2, typeof(Color)));
         Assert.Equal(5L, TypeConvert.To(5, typeof(long)));
         Assert.Null(TypeConvert.To(null, typeof(int)));
     }

@@ -7,7 +7,7 @@ namespace IxvoLio.Abp.Common.Extenssions.ConvertType
 {
     /// <summary>
     /// Converts a value to a type, trying in order: the destination type's converter, the source
-    /// type's converter, double to enum, then Convert.ChangeType. null is returned unchanged.
+    /// type's converter, number to enum, then Convert.ChangeType. null is returned unchanged.
     /// </summary>
     public static class TypeConvert
     {
@@ -33,8 +33,9 @@ namespace IxvoLio.Abp.Common.Extenssions.ConvertType
 
                     return sourceConverter.ConvertTo(null, culture, value, destinationType);
 
-                if (destinationType.IsEnum && value is double)
+                if (destinationType.IsEnum && value is IConvertible)
                 {
+                    // A number, such as an int or long cell, maps to the member of that value.
                     // Convert.ToInt32 rounds half to even, so 2.5 maps to member 2 and 3.5 to
                     // member 4.
                     return Enum.ToObject(destinationType, Convert.ToInt32(value));
