@@ -20,12 +20,12 @@ namespace IxvoLio.Abp.Common.Extenssions
         public static DataTable ToTable<T>(this IEnumerable<T> lst) where T : class, new()
         {
             Check.NotNull(lst, nameof(lst));
-            var typeuu = typeof(T);
+            var type = typeof(T);
             var dt = new DataTable
             {
-                TableName = typeuu.Name
+                TableName = type.Name
             };
-            foreach (var property in typeuu.GetProperties())
+            foreach (var property in type.GetProperties())
             {
                 var columnName = property.Name;
                 // Add(name) without a type creates a string column.
@@ -54,14 +54,14 @@ namespace IxvoLio.Abp.Common.Extenssions
         {
             Check.NotNull(lst, nameof(lst));
 
-            var typeuu = typeof(T);
+            var type = typeof(T);
 
             // The table name is the class-level Attr Description when present, otherwise the type
             // name.
-            var dt = new DataTable(typeuu.GetCustomAttribute<Attr>()?.Description ?? typeuu.Name);
+            var dt = new DataTable(type.GetCustomAttribute<Attr>()?.Description ?? type.Name);
 
             var dic = new Dictionary<string, Attr>();
-            var listpropertyInfos = typeuu.GetProperties();
+            var listpropertyInfos = type.GetProperties();
             foreach (var pInfo in listpropertyInfos)
             {
                 var attr = pInfo.GetCustomAttribute<Attr>();
