@@ -16,8 +16,8 @@ namespace IxvoLio.Abp.Common.Extenssions
         {
             // The epoch is midnight 1970-01-01 UTC, converted to local clock time, so 86400 gives
             // 1970-01-02 00:00 UTC as local time.
-            var now = TimeZoneInfo.ConvertTime(new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc), TimeZoneInfo.Local);
-            return now.AddSeconds(unixTimeStamp);
+            var epoch = TimeZoneInfo.ConvertTime(DateTime.UnixEpoch, TimeZoneInfo.Local);
+            return epoch.AddSeconds(unixTimeStamp);
         }
 
         /// <summary>
@@ -27,9 +27,9 @@ namespace IxvoLio.Abp.Common.Extenssions
         /// <returns></returns>
         public static long ToTimeStamp(this DateTime time)
         {
-            var now = TimeZoneInfo.ConvertTime(new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc), TimeZoneInfo.Local);
+            var epoch = TimeZoneInfo.ConvertTime(DateTime.UnixEpoch, TimeZoneInfo.Local);
             // The long cast truncates fractional seconds toward zero, e.g. 1.9 s becomes 1.
-            return (long)(time - now).TotalSeconds;
+            return (long)(time - epoch).TotalSeconds;
         }
     }
 }
