@@ -45,10 +45,10 @@ public class StringLengthAttribute : ValidationAttribute
         }
 
         // Length counts UTF-16 code units after trimming both ends, so "  ab " has length 2.
-        var name = value.ToString().Trim();
+        var text = value.ToString().Trim();
 
-        return name.Length >= _minLength &&
-               name.Length <= _maxLength;
+        return text.Length >= _minLength &&
+               text.Length <= _maxLength;
     }
 
     public override string FormatErrorMessage(string name)
@@ -89,8 +89,8 @@ public class StringMaxLengthAttribute : ValidationAttribute
             return true;
 
         // Leading and trailing whitespace does not count toward the maximum.
-        var name = value.ToString().Trim().TrimEnd();
-        return name.Length <= _maxLength;
+        var text = value.ToString().Trim().TrimEnd();
+        return text.Length <= _maxLength;
     }
 
     public override string FormatErrorMessage(string name)
@@ -130,8 +130,8 @@ public class StringMinLengthAttribute : ValidationAttribute
             return true;
 
         // Whitespace-only input trims to length 0 and fails any positive minimum.
-        var name = value.ToString().Trim().TrimEnd();
-        return name.Length >= _minLength;
+        var text = value.ToString().Trim().TrimEnd();
+        return text.Length >= _minLength;
     }
 
     public override string FormatErrorMessage(string name)
