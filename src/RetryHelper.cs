@@ -22,7 +22,7 @@ namespace IxvoLio.Abp.Common
             {
                 await task().ConfigureAwait(false);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 retryCount--;
                 // throw; rethrows the last failure with its original stack.
